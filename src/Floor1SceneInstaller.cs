@@ -1,0 +1,17 @@
+using Controllers.Model;
+using Managers;
+using Zenject;
+
+public class Floor1SceneInstaller : MonoInstaller<Floor1SceneInstaller>
+{
+    public override void InstallBindings()
+    {
+        // Registered as an ITickable so Zenject ticks it each frame.
+        Container.Bind<ITickable>().To<DetectPlayerManager>().AsSingle().Lazy();
+        Container.Bind<ButtonManager>().AsSingle();
+        Container.Bind<PatrolPointsManager>().AsSingle().Lazy();
+        // NonLazy creates these at scene start even when nothing injects them.
+        Container.Bind<Stepmother>().AsSingle().NonLazy();
+        Container.Bind<Player>().AsSingle().NonLazy();
+    }
+}

@@ -1,0 +1,14 @@
+using Zenject;
+
+/// <summary>
+/// Every lifecycle hook is intentionally empty.
+/// </summary>
+public class HintVideoAskUi : ViewItemBehaviour
+{
+	public override void OnReset () {
+	}
+	public override void OnShow() {
+	}
+	public override void OnHide() {
+	}
+}

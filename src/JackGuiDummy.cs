@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class JackGuiDummy : MonoBehaviour
+{
+    public static JackGuiDummy inst;
+
+    void Awake()
+    {
+    }
+
+    public void OnRespVideoSucces()
+    {
+    }
+}

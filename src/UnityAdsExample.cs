@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Contains no code.
+/// </summary>
+public class UnityAdsExample : MonoBehaviour
+{
+}
