@@ -6,8 +6,8 @@ public class Floor1SceneInstaller : MonoInstaller<Floor1SceneInstaller>
 {
     public override void InstallBindings()
     {
-        // Registered as an ITickable so Zenject ticks it each frame.
-        Container.Bind<ITickable>().To<DetectPlayerManager>().AsSingle().Lazy();
+        // Bound as itself for the stepmother, who runs its checks, and as an ITickable.
+        Container.BindInterfacesAndSelfTo<DetectPlayerManager>().AsSingle().Lazy();
         Container.Bind<ButtonManager>().AsSingle();
         Container.Bind<PatrolPointsManager>().AsSingle().Lazy();
         // NonLazy creates these at scene start even when nothing injects them.

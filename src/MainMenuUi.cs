@@ -1,4 +1,5 @@
 using Managers;
+using Misc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Zenject;
@@ -10,10 +11,7 @@ public class MainMenuUi : ViewItemBehaviour
 	[Inject(Id="ScenePersistManager")] 
 	private IPersistManager _scenePersistManager;
 	[Inject] private PlayerConfig _playerConfig;
-	/// <summary>
-	/// first defaults to false and is never set to true, so the menu music branch never runs.
-	/// </summary>
-	private bool first;
+	private bool first = true;
 	public override void OnReset()
 	{
 	}

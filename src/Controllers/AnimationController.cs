@@ -461,10 +461,12 @@ private Music music{get{return Music.inst;}}
 
         public void Blood(int i)
         {
+            JackUtils.ControllActive(blood[i], true);
         }
 
         public void BloodClear()
         {
+            blood.ForEach(b => JackUtils.ControllActive(b, false));
         }
 
         /// <summary>

@@ -45,11 +45,13 @@ namespace Controllers
         }
 
         /// <summary>
-        /// Expects an "isOpen" entry, as written by Save. When it is true, the door is rotated open
+        /// Does nothing on the first scene load, whose map is empty. Otherwise it expects an "isOpen"
+        /// entry, as written by Save. When it is true, the door is rotated open
         /// and the boy is taken out again.
         /// </summary>
         public void Load(Dictionary<string, object> dictionary, bool firstSceneLoad)
         {
+            if (firstSceneLoad) return;
             _isOpen = (bool) dictionary["isOpen"];
 
             if (_isOpen)

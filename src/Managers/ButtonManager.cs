@@ -19,7 +19,7 @@ namespace Managers
             _commonBtns = new Dictionary<Type, ButtonWrapper>();
         }
 
-        public void Add(CommonBtn btn, bool isMandatory)
+        public void Add(CommonBtn btn, bool isMandatory = true)
         {
             ButtonWrapper buttonWrapper = new ButtonWrapper
             {

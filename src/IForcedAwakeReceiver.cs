@@ -1,0 +1,7 @@
+/// <summary>
+/// A component that ForceAwakeCaller wakes before its object is first activated.
+/// </summary>
+public interface IForcedAwakeReceiver
+{
+    void ForcedAwake();
+}

@@ -1,0 +1,17 @@
+// Stand-in for ModestTree's LINQ helpers: ForEach over any sequence.
+using System;
+using System.Collections.Generic;
+
+namespace ModestTree
+{
+    public static class LinqExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+            {
+                action(item);
+            }
+        }
+    }
+}
