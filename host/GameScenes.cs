@@ -72,35 +72,41 @@ public static class GameScenes
     }
 
     /// <summary>
-    /// House: 16 by 12, the kitchen (x over 4) behind a wall with a door; the garden door in the south wall, where the
-    /// stepmother comes in; the cage with the boy in the kitchen's south-east corner.
+    /// House: 16 by 12. The garden door in the south wall opens on a hallway (z under -0.5) that leads west to the
+    /// room (an opening at x under -6) and east to the kitchen's door (x = 4, z from -2.2 to -0.8); the kitchen (x over 4)
+    /// holds the cage with the boy. The stepmother comes in through the back door in the room's north wall.
     /// </summary>
     public static void House()
     {
-        World w = Common("Floor", 8f, 6f, new Vector3(-3, 0.9f, -4.5f), 0f, new Vector3(-3, 0.9f, -4.5f), 0f, new Vector3(0, 0.9f, -9f), 0f,
-            new Vector3(-5, 0, -3), new Vector3(-5, 0, 3), new Vector3(2, 0, 3), new Vector3(6, 0, 2));
+        World w = Common("Floor", 8f, 6f, new Vector3(-3, 0.9f, -4.5f), 0f, new Vector3(-3, 0.9f, -4.5f), 0f, new Vector3(-2.4f, 0.9f, 8.5f), 180f,
+            new Vector3(-5, 0, 3), new Vector3(2, 0, 3), new Vector3(6, 0, 2), new Vector3(0, 0, -3));
         Block("KitchenFloor", new Vector3(6, -0.49f, 0), new Vector3(4, 1, 12), "FloorB");
-        Wall("North", 0, 6.25f, 16.5f, 0.5f);
+        Wall("NorthWest", -5.6f, 6.25f, 5.2f, 0.5f);
+        Wall("NorthEast", 3.1f, 6.25f, 9.8f, 0.5f);
         Wall("SouthWest", -4.3f, -6.25f, 7.4f, 0.5f);
         Wall("SouthEast", 4.3f, -6.25f, 7.4f, 0.5f);
-        Wall("KitchenSouth", 4, -3, 0.2f, 6);
-        Wall("KitchenNorth", 4, 3.5f, 0.2f, 5);
-        Set(w.mother, "_enterance", Entrance(w, "GardenDoor", new Vector3(-0.6f, 1, -6.25f), "Garden", new Vector3(0, 1, -5.6f)));
-        Door("RoomDoor", new Vector3(4, 1, 0), 90f, new Vector3(3, 0, 0.5f), new Vector3(0, 0, 0.5f), new Vector3(0.1f, 2, 1));
+        Wall("Hall", -1, -0.5f, 10, 0.2f);
+        Wall("KitchenSouth", 4, -4.1f, 0.2f, 3.8f);
+        Wall("KitchenNorth", 4, 2.6f, 0.2f, 6.8f);
+        Entrance(w, "GardenDoor", new Vector3(-0.6f, 1, -6.25f), "Garden", new Vector3(0, 1, -5.6f));
+        Set(w.mother, "_enterance", Entrance(w, "BackDoor", new Vector3(-3f, 1, 6.25f), "Garden", new Vector3(-2.4f, 1, 5.6f)));
+        Door("KitchenDoor", new Vector3(4, 1, -2.2f), 90f, new Vector3(3, 0, -1.5f), new Vector3(0, 0, 0.7f), new Vector3(0.1f, 2, 1.4f));
         Block("Step", new Vector3(2, 0.1f, 5.3f), new Vector3(1.5f, 0.2f, 1.2f), "Stairs");
         Block("StairsZone", new Vector3(2, 1, 5.3f), new Vector3(1.5f, 2, 1.2f), "Stairs", true);
 
-        HiddingPlace("Wardrobe", new Vector3(-7.4f, 1, 0), new Vector3(1, 2, 1.2f), new Vector3(1.1f, 0, 0), 90f);
+        HiddingPlace("Wardrobe", new Vector3(-7.4f, 1, 1.5f), new Vector3(1, 2, 1.2f), new Vector3(1.1f, 0, 0), 90f);
         HiddingPlace("Bed", new Vector3(-6.5f, 0.3f, 4.8f), new Vector3(2.4f, 0.6f, 1.6f), new Vector3(0, 0.7f, -1.6f), 180f);
 
         GameObject stand = Block("NightStand", new Vector3(-4.6f, 0.45f, 5.4f), new Vector3(0.6f, 0.9f, 0.6f));
         AnimationClip open = Anim("NightStandOpen"), close = Anim("NightStandClose");
-        Add<NigthStandScript>(stand, ("_openAnimation", open), ("_closeAnimation", close), ("_animator", Animator(stand, open, close)),
+        Animator standAnimator = Animator(stand, open, close);
+        Add<NigthStandScript>(stand, ("_openAnimation", open), ("_closeAnimation", close), ("_animator", standAnimator),
             ("au_source", Audio(stand)), ("open", Clip("drawer_open")), ("close", Clip("drawer_close")));
         Add<NigthStandAttach>(stand);
+        Report.Probe("night stand", () => standAnimator.CurrentState);
 
-        Block("Shelf", new Vector3(7.7f, 0.75f, 4), new Vector3(0.6f, 1.5f, 1.5f));
-        GameObject vase = Block("Vase", new Vector3(7.7f, 1.65f, 4), new Vector3(0.3f, 0.3f, 0.3f));
+        Block("Shelf", new Vector3(-5.5f, 0.75f, -5.7f), new Vector3(0.8f, 1.5f, 0.6f));
+        GameObject vase = Block("Vase", new Vector3(-5.5f, 1.65f, -5.7f), new Vector3(0.3f, 0.3f, 0.3f));
         GameObject model = Obj("VaseModel", vase.transform);
         Add<TransferTo>(model, ("_target", vase));
         AnimationClip fall = Anim("VaseFall");
@@ -141,10 +147,10 @@ public static class GameScenes
         Report.Probe("boy", () => boy.activeSelf ? "in the cage" : "free");
 
         Hint(Block("CageHint", new Vector3(3, 1, -4.5f), new Vector3(2, 2, 2), trigger: true), new Vector3(4.5f, 1.8f, -2.5f), cage.transform.position);
-        GameObject keyHint = Block("KeyHint", new Vector3(0, 1, 0), new Vector3(2, 2, 2), trigger: true);
+        GameObject keyHint = Block("KeyHint", new Vector3(-6.8f, 1, -1.5f), new Vector3(2, 2, 2), trigger: true);
         key1.disableHint = Add<HintFR>(keyHint, ("placement", placement), ("itemIndex", 0), ("projections", new List<Hint.Projection>()),
-            ("cameras", new List<Camera> { HintCamera("Key1CamWest", new Vector3(-6.5f, 1.8f, -4), -90f), HintCamera("Key1CamNorth", new Vector3(0, 1.8f, 4.5f), 0f) }));
-        Add<HintForRandom>(Block("RandomHint", new Vector3(-2, 1, 4.5f), new Vector3(2, 2, 2), trigger: true), ("isNeedVideo", true));
+            ("cameras", new List<Camera> { HintCamera("Key1CamWest", new Vector3(-6.5f, 1.8f, -4), 270f), HintCamera("Key1CamNorth", new Vector3(0, 1.8f, 4.5f), 0f) }));
+        Add<HintForRandom>(Block("RandomHint", new Vector3(-4.5f, 1, 1.5f), new Vector3(2, 2, 2), trigger: true), ("isNeedVideo", true));
     }
 
     /// <summary>
@@ -221,11 +227,11 @@ public static class GameScenes
         }
         w.animations = Add<AnimationController>(cam, ("_playerAnimation", playerAnimation), ("mobBlur", blur), ("blood", w.blood),
             ("_animations", clips.Select(c => new AnimationClipWrapper { key = c.Key, clip = c.Value }).ToList()));
-        Report.Probe("player", () => Report.Place(go.transform) + ", looking " + Pitch(cam.transform)
+        Report.Probe("player", () => Report.Place(go.transform).Substring(go.name.Length + 4) + ", looking " + Pitch(cam.transform)
             + (player.WalkingMode == PlayerWalkingMode.Crouch ? ", crouching" : "")
             + (player.Model != null && player.Model.HiddingPlace != null && !go.activeSelf ? ", hidden in " + player.Model.HiddingPlace.transform.parent.name : ""));
         Report.Probe("hands", () => w.hands.HasItem ? w.hands.Item.Name : "empty");
-        Report.Probe("camera", () => Camera.main != null ? null : string.Join(", ", Engine.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null && c.isActiveAndEnabled).Select(c => c.name)));
+        Report.Probe("camera", () => Camera.main != null ? null : string.Join(", ", Engine.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null && c.isActiveAndEnabled).Select(c => Report.Place(c.transform))));
         Report.Probe("blur", () => blur.enabled ? blur.BlurAmount.ToString("0.##") : null);
         return player;
     }
@@ -259,7 +265,7 @@ public static class GameScenes
         GameObject radius = Obj("CatchRadius", go.transform);
         Add<SphereCollider>(radius, ("radius", 1f), ("isTrigger", true));
         Add<CatchRadiusController>(radius, ("_stepmotherController", mother));
-        Report.Probe("stepmother", () => Report.Place(go.transform) + ", " + (mother.Model.IsMoving ? "walking to " + Destination(mother) : "standing")
+        Report.Probe("stepmother", () => Report.Place(go.transform).Substring(go.name.Length + 4) + ", " + (mother.Model.IsMoving ? "walking to " + Destination(mother) : "standing")
             + (mother.Model.IsPlayerDetectingNow ? ", sees the player" : "") + ", speed " + agent.speed.ToString("0.##"));
         return mother;
     }
@@ -310,7 +316,7 @@ public static class GameScenes
     private static EnterenceController Entrance(World w, string name, Vector3 hinge, string sceneToLoad, Vector3 doorway)
     {
         var door = (EnterenceController)Door(name, hinge, 90f, new Vector3(doorway.x, 0, doorway.z), new Vector3(0.6f, 0, 0), new Vector3(1.2f, 2, 0.1f), sceneToLoad);
-        Add<OnPlayerTriggDoorSpace>(Block(name + "way", doorway, new Vector3(1.2f, 2, 0.6f), trigger: true), ("door", door), ("player", w.player.gameObject));
+        Add<OnPlayerTriggDoorSpace>(Block(name + "way", doorway, new Vector3(0.8f, 2, 0.6f), trigger: true), ("door", door), ("player", w.player.gameObject));
         return door;
     }
 

@@ -50,7 +50,9 @@ public static class Program
             }
             try
             {
+                Engine.RunStarts();
                 Run(words);
+                Engine.RunStarts();
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {

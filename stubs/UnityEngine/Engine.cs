@@ -250,7 +250,10 @@ namespace UnityEngine
             }
         }
 
-        private static void RunStarts()
+        /// <summary>
+        /// Start for the behaviours enabled since, as Unity runs it before a frame's input and updates.
+        /// </summary>
+        public static void RunStarts()
         {
             while (_pendingStart.Count > 0)
             {
