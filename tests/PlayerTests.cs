@@ -53,9 +53,9 @@ public class PlayerTests
     public void DoorButtonOpensAndClosesTheDoorAndTheStepmotherGoesToListen()
     {
         using var game = new Game();
-        string[] s = game.Play(ToQuietHouse + "turn 818; walk 2.067; turn -818; walk 1; turn 818; wait 0.1; click DoorButton; wait 1.2; turn 818; wait 0.1; click DoorButton");
-        Ordered(s, "buttons: Walk, DoorButton, Pause", "> click DoorButton", "[sound] KitchenDoor: door_open", "walking to LastSawPlayerPoint, speed",
-            "door KitchenDoor: open", "> click DoorButton", "[sound] KitchenDoor: door_close", "door KitchenDoor: closed");
+        string[] s = game.Play(ToGarden + "turn 818; walk 1.667; turn -818; walk 2.5; wait 0.1; click DoorButton; wait 1.2; turn -818; wait 0.1; click DoorButton");
+        Ordered(s, "buttons: Walk, DoorButton, Pause", "> click DoorButton", "[sound] HedgeGate: door_open", "walking to LastSawPlayerPoint, speed 2",
+            "door HedgeGate: open", "> click DoorButton", "[sound] HedgeGate: door_close", "door HedgeGate: closed");
     }
 
     [Fact]
