@@ -35,7 +35,6 @@ public static class GameScenes
         public LastSawPlayerPointController lastSaw;
         public LoadScreenController loadScreen;
         public BoyUIController boyPicture;
-        public ViewController views;
         public readonly List<GameObject> blood = new List<GameObject>();
         public readonly Dictionary<GameAnimations, AnimationClip> clips = new Dictionary<GameAnimations, AnimationClip>();
     }
@@ -208,7 +207,6 @@ public static class GameScenes
             ("_playerHands", w.hands), ("_playerStartPosition", start), ("_viewPoint", cam.transform), ("cams", new[] { camera }));
 
         var playerAnimation = Add<Animation>(cam);
-        Dictionary<GameAnimations, AnimationClip> clips = w.clips;
         foreach (var clip in new Dictionary<GameAnimations, AnimationClip>
         {
             [GameAnimations.PlayerRes] = Anim("PlayerRes"),
@@ -223,19 +221,19 @@ public static class GameScenes
             [GameAnimations.MotherDrop] = Anim("MotherDrop", 1.5f, false, (1f, "OnHit", 1))
         })
         {
-            clips.Add(clip.Key, clip.Value);
+            w.clips.Add(clip.Key, clip.Value);
             if (clip.Key.ToString().StartsWith("Player"))
             {
                 playerAnimation.AddClip(clip.Value, clip.Value.name);
             }
         }
         w.animations = Add<AnimationController>(cam, ("_playerAnimation", playerAnimation), ("mobBlur", blur), ("blood", w.blood),
-            ("_animations", clips.Select(c => new AnimationClipWrapper { key = c.Key, clip = c.Value }).ToList()));
-        Report.Probe("player", () => Report.Place(go.transform).Substring(go.name.Length + 4) + ", looking " + Pitch(cam.transform)
+            ("_animations", w.clips.Select(c => new AnimationClipWrapper { key = c.Key, clip = c.Value }).ToList()));
+        Report.Probe("player", () => Report.Place(go.transform) + ", looking " + Pitch(cam.transform)
             + (player.WalkingMode == PlayerWalkingMode.Crouch ? ", crouching" : "")
             + (player.Model != null && player.Model.HiddingPlace != null && !go.activeSelf ? ", hidden in " + player.Model.HiddingPlace.transform.parent.name : ""));
         Report.Probe("hands", () => w.hands.HasItem ? w.hands.Item.Name : "empty");
-        Report.Probe("camera", () => Camera.main != null ? null : string.Join(", ", Engine.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null && c.isActiveAndEnabled).Select(c => Report.Place(c.transform))));
+        Report.Probe("camera", () => Camera.main != null ? null : string.Join(", ", Engine.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null && c.isActiveAndEnabled).Select(c => c.name + " at " + Report.Place(c.transform))));
         Report.Probe("blur", () => blur.enabled ? blur.BlurAmount.ToString("0.##") : null);
         return player;
     }
@@ -269,7 +267,7 @@ public static class GameScenes
         GameObject radius = Obj("CatchRadius", go.transform);
         Add<SphereCollider>(radius, ("radius", 1f), ("isTrigger", true));
         Add<CatchRadiusController>(radius, ("_stepmotherController", mother));
-        Report.Probe("stepmother", () => Report.Place(go.transform).Substring(go.name.Length + 4) + ", " + (mother.Model.IsMoving ? "walking to " + Destination(mother) : "standing")
+        Report.Probe("stepmother", () => Report.Place(go.transform) + ", " + (mother.Model.IsMoving ? "walking to " + Destination(mother) : "standing")
             + (mother.Model.IsPlayerDetectingNow ? ", sees the player" : "") + ", speed " + agent.speed.ToString("0.##"));
         return mother;
     }
@@ -291,7 +289,7 @@ public static class GameScenes
     private static ItemController Item(string name, Vector3 at)
     {
         GameObject go = Block(name, at, new Vector3(0.3f, 0.3f, 0.3f), "Item");
-        Add<Rigidbody>(go, ("useGravity", true));
+        Add<Rigidbody>(go);
         Add<PlayOnDrop>(go, ("source", Audio(go, Clip(name.ToLower() + "_drop"))));
         var item = Add<ItemController>(go);
         Report.Probe("item " + name, () => go.transform.parent == null ? go.transform.position.ToString() : null);
@@ -375,7 +373,6 @@ public static class GameScenes
     private static void Screen(World w)
     {
         var (ui, over, views) = Scenes.Canvas("UI/InGame", "Over/Empty");
-        w.views = views;
         Transform canvas = ui.parent;
         Add<SubtitlesController>(Text("Subtitles", canvas).gameObject);
         GameObject load = Obj("LoadScreen", canvas);

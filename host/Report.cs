@@ -68,6 +68,6 @@ public static class Report
 
     public static string Place(Transform t)
     {
-        return t.name + " at " + t.position + " facing " + Mathf.RoundToInt(t.eulerAngles.y) % 360 + "°";
+        return t.position + " facing " + Mathf.RoundToInt(t.eulerAngles.y) % 360 + "°";
     }
 }
