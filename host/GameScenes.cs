@@ -41,8 +41,8 @@ public static class GameScenes
 
     /// <summary>
     /// Garden: 20 by 20, grass; a hedge across the middle (z = 0) with a gravel gap at its west end (x below -7) and a
-    /// wooden gate at x = 5; the house door in the north wall, the exit gate in the south wall; an old wardrobe in the
-    /// north-east corner; the stepmother patrols the north half.
+    /// wooden gate at x = 5; the house door in the north wall, the exit gate in the south wall; an old wardrobe against
+    /// the north wall; the stepmother patrols the north half.
     /// </summary>
     public static void Garden()
     {
@@ -52,7 +52,7 @@ public static class GameScenes
         Block("HedgeWest", new Vector3(-1.3f, 1, 0), new Vector3(11.4f, 2, 1));
         Block("HedgeEast", new Vector3(7.8f, 1, 0), new Vector3(4.4f, 2, 1));
         Door("HedgeGate", new Vector3(4.4f, 1, 0), 90f, new Vector3(5, 0, 1), new Vector3(0.6f, 0, 0), new Vector3(1.2f, 2, 0.1f));
-        HiddingPlace("Wardrobe", new Vector3(7, 1, 9.2f), new Vector3(1, 2, 1.2f), new Vector3(0, 0, -1.1f), 180f);
+        HiddingPlace("Wardrobe", new Vector3(-4, 1, 9.2f), new Vector3(1, 2, 1.2f), new Vector3(0, 0, -1.1f), 180f);
         Wall("NorthWest", -5.3f, 10.25f, 9.4f, 0.5f);
         Wall("NorthEast", 5.3f, 10.25f, 9.4f, 0.5f);
         Wall("SouthWest", -5.5f, -10.25f, 9f, 0.5f);

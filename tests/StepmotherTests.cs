@@ -65,10 +65,10 @@ public class StepmotherTests
     public void SeenGettingIntoTheWardrobeOrTheBedSheKillsHimThere()
     {
         using var game = new Game();
-        string[] wardrobe = game.Play(ToGap + "click Walk; walk 5.4; click Walk; walk 2; turn 818; walk 5.167; wait 0.1; click HideButton; wait 6; wait 6");
+        string[] wardrobe = game.Play(ToGap + "click Walk; walk 5.4; click Walk; walk 2; turn 818; walk 1.5; wait 0.1; click HideButton; wait 6");
         Ordered(wardrobe, "sees the player", "> click HideButton", "hidden in Wardrobe", "walking to the hiding place", "> wait 6",
-            "[sound] StepmotherVoice: killing", "[sound] Pan: panKill", "views: UI/Death", "player: (7.0, 0.9, 8.1) facing 180°",
-            "stepmother: (7.0, 0.9, 7.1) facing 0°, standing", "> wait 6", "text GameOver: GAME OVER");
+            "[sound] StepmotherVoice: killing", "[sound] Pan: panKill", "views: UI/Death", "text GameOver: GAME OVER",
+            "player: (-4.0, 0.9, 8.1) facing 180°", "stepmother: (-4.0, 0.9, 7.1) facing 0°, standing");
         string[] bed = game.Play(ToHouse + ToWardrobe + "turn 818; walk 0.333; turn -818; walk 0.9;" + string.Concat(Enumerable.Repeat("wait 0.5;", 8))
             + "click HideButton; wait 6; wait 3", 2);
         Ordered(bed, "sees the player", "> click HideButton", "hidden in Bed", "walking to the hiding place", "> wait 6",
