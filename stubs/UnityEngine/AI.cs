@@ -6,7 +6,6 @@ namespace UnityEngine.AI
     {
         public float speed = 3.5f;
         public float angularSpeed = 120f;
-        public float stoppingDistance;
         public bool isStopped;
         private Vector3? _destination;
 
@@ -15,8 +14,6 @@ namespace UnityEngine.AI
             get { return _destination ?? transform.position; }
             set { SetDestination(value); }
         }
-
-        public bool hasPath => _destination.HasValue;
 
         public float remainingDistance
         {
@@ -43,16 +40,9 @@ namespace UnityEngine.AI
             _destination = null;
         }
 
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            _destination = null;
-            return true;
-        }
-
         void IFrameTick.FrameTick(float dt)
         {
-            if (isStopped || !_destination.HasValue || remainingDistance <= stoppingDistance)
+            if (isStopped || !_destination.HasValue || remainingDistance <= 0f)
             {
                 return;
             }

@@ -138,11 +138,6 @@ namespace UnityEngine
             _parameters[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            return _parameters.TryGetValue(name, out bool v) && v;
-        }
-
         void IFrameTick.FrameTick(float dt)
         {
             if (_player == null)
@@ -164,8 +159,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, AnimationClip> _clips = new Dictionary<string, AnimationClip>();
         private ClipPlayer _player;
-
-        public string CurrentClip => _player?.clip.name;
 
         public void AddClip(AnimationClip clip, string newName)
         {

@@ -15,8 +15,6 @@ namespace UnityEngine
         public bool loop;
         public bool playOnAwake = true;
 
-        public bool isPlaying { get; private set; }
-
         internal override void EngineEnabled()
         {
             if (playOnAwake && clip != null)
@@ -27,13 +25,11 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = clip != null;
             Report(clip);
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip oneShot)

@@ -53,7 +53,6 @@ namespace UnityEngine
         /// </summary>
         public static void Frame(float dt)
         {
-            Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;

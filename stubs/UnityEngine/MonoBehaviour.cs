@@ -33,11 +33,6 @@ namespace UnityEngine
             Engine.StopCoroutines(this, c => c == routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, c => true);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Engine.Invoke(this, methodName, time);
@@ -104,7 +99,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }

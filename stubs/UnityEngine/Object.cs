@@ -170,11 +170,6 @@ namespace UnityEngine
             return _components.OfType<T>().Where(c => c is Object o && o).ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -253,11 +248,6 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             return gameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -14,12 +14,6 @@ namespace UnityEngine
         Collide
     }
 
-    public enum ForceMode
-    {
-        Force,
-        Impulse
-    }
-
     [Flags]
     public enum CollisionFlags
     {
@@ -233,9 +227,12 @@ namespace UnityEngine
         internal Vector3 _force;
         internal readonly HashSet<Collider> _contacts = new HashSet<Collider>();
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>
+        /// A force over the next physics step.
+        /// </summary>
+        public void AddForce(Vector3 force)
         {
-            _force += mode == ForceMode.Force ? force * Time.fixedDeltaTime / mass : force / mass;
+            _force += force * Time.fixedDeltaTime / mass;
         }
     }
 

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Transform: parent and children, local and world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> _children = new List<Transform>();
         private Transform _parent;
@@ -23,12 +22,6 @@ namespace UnityEngine
         {
             get { return _parent == null ? this : _parent.root; }
         }
-
-        public int childCount => _children.Count;
-
-        public Transform GetChild(int index) => _children[index];
-
-        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
@@ -106,11 +99,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle)
         {
             localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(eulers);
         }
 
         public void LookAt(Transform target)

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
 
         public void Invoke()
         {
@@ -31,7 +30,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {
@@ -60,11 +58,6 @@ namespace UnityEngine.EventSystems
         void OnDrag(PointerEventData eventData);
     }
 
-    public interface IPointerDownHandler : IEventSystemHandler
-    {
-        void OnPointerDown(PointerEventData eventData);
-    }
-
     public interface IPointerUpHandler : IEventSystemHandler
     {
         void OnPointerUp(PointerEventData eventData);
@@ -78,12 +71,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    public class Selectable : MonoBehaviour
-    {
-        public bool interactable = true;
-    }
-
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : MonoBehaviour, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent
         {
@@ -93,7 +81,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && isActiveAndEnabled)
+            if (isActiveAndEnabled)
             {
                 onClick.Invoke();
             }
@@ -106,7 +94,7 @@ namespace UnityEngine.UI
         internal readonly List<Toggle> _toggles = new List<Toggle>();
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : MonoBehaviour, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool>
         {
@@ -150,14 +138,14 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && isActiveAndEnabled && !(_isOn && _group != null && !_group.allowSwitchOff))
+            if (isActiveAndEnabled && !(_isOn && _group != null && !_group.allowSwitchOff))
             {
                 isOn = !isOn;
             }
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         public class SliderEvent : UnityEvent<float>
         {

@@ -45,16 +45,6 @@ namespace Zenject
             return new Binder<T>(binding);
         }
 
-        public T Resolve<T>()
-        {
-            return (T)Resolve(typeof(T), null, null, false);
-        }
-
-        public T ResolveId<T>(object id)
-        {
-            return (T)Resolve(typeof(T), id, null, false);
-        }
-
         /// <summary>
         /// Returns null when nothing is bound to T with this id here or in a parent.
         /// </summary>
