@@ -64,16 +64,16 @@ public static class Build
     /// <summary>
     /// A solid (or trigger) box in the world.
     /// </summary>
-    public static GameObject Block(string name, Vector3 center, Vector3 size, string tag = null, bool trigger = false, Transform parent = null)
+    public static GameObject Block(string name, Vector3 center, Vector3 size, string tag = null, bool trigger = false)
     {
-        GameObject go = Obj(name, parent, center, 0, tag);
+        GameObject go = Obj(name, null, center, 0, tag);
         Add<BoxCollider>(go, ("size", size), ("isTrigger", trigger));
         return go;
     }
 
-    public static GameObject Point(string name, Vector3 position, float yaw = 0f, Transform parent = null)
+    public static GameObject Point(string name, Vector3 position, float yaw = 0f)
     {
-        return Obj(name, parent, position, yaw);
+        return Obj(name, null, position, yaw);
     }
 
     public static Button Button(string name, Transform parent, params UnityAction[] onClick)
