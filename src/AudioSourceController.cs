@@ -36,11 +36,11 @@ public class AudioSourceController : MonoBehaviour
 
     public void Mute()
     {   
-        _audioSource.mute = true;
+        if (_audioSource != null) _audioSource.mute = true;
     }
 
     public void UnMute()
     {
-        _audioSource.mute = false;
+        if (_audioSource != null) _audioSource.mute = false;
     }
 }

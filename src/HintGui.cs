@@ -119,16 +119,16 @@ public class HintGui : ViewItemBehaviour {
         ViewController.ShowViewItem("UI/HintGui");
 
         if (currentHint is HintFR) {
-            StartCoroutine(HintOpeningFR());
+            StartCoroutine("HintOpeningFR");
         } else {
-            StartCoroutine(HintOpening());
+            StartCoroutine("HintOpening");
         }
     }
 
     public void CloseHint() {
-        // The string form stops only coroutines started by that name; HintOpening is started from
-        // an IEnumerator here, so this call does not end it.
+        // The string form stops only coroutines started by that name, as OpenHint starts them.
         StopCoroutine("HintOpening");
+        StopCoroutine("HintOpeningFR");
 
         if (currentHint is HintFR) {
             StartCoroutine(HintClosingFR());

@@ -51,8 +51,8 @@ public class MobileBlurMask : MonoBehaviour
         material.SetTexture(blurTexutreString,blurTexture);
 
         //блюр текстуры с маской
-        RenderTexture.ReleaseTemporary(blurTexture);
         // Pass 2 combines the sharp source with the blurred texture under the mask.
         Graphics.Blit(source,destination,material,2);
+        RenderTexture.ReleaseTemporary(blurTexture);
     }
 }

@@ -240,6 +240,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
     private void HideButtonsAndRing()
     {
         _actionObject = null;
+        _item = null;
         InGameUi.inst.informingRing.Hide();
         if (!GlobalVariables.GameEnded)
         {

@@ -9,6 +9,7 @@ public class MenuTests
     {
         using var game = new Game();
         string[] s = game.Play("click Hard; " + Game.ToGarden);
+        Assert.Contains("music: menu_theme", s[0]);
         Assert.Contains("Hard [x]", s[1]);
         Assert.Contains("[scene] ComicsStart loaded", s[3]);
         Assert.Contains("load screen: shown", s[4]);

@@ -248,9 +248,14 @@ public class RuleTests
     }
 
     [Fact]
-    public void TextsFallBackToEnglishForALanguageWithoutItsOwnFile()
+    public void TextsFallBackToEnglishForALanguageWithoutItsOwnFileAndAnUnknownKeyShowsNoSubtitle()
     {
         using var game = new Game();
         Assert.Contains("text Comics: My little brother is locked in a cage.", game.Play("click Play; wait 1", 1, "de_DE.UTF-8")[2]);
+        GameObject subtitles = Obj("Subtitles");
+        Add<UnityEngine.UI.Text>(subtitles).text = "Got you!";
+        Add<SubtitlesController>(subtitles);
+        SubtitlesManager.ShowRandom("Stepmother/Unknown");
+        Assert.Equal("", SubtitlesManager.Controller.Text);
     }
 }

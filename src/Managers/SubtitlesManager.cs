@@ -14,10 +14,9 @@ namespace Managers
         public static void ShowRandom(string key)
         {
             var texts = LanguageManager.LoadTexts(key);
-            // An unknown key gives an empty list, so Random.Range(0, 0) returns 0 and texts[0]
-            // throws.
+            // An unknown key gives an empty list, which shows no subtitle.
             var index = Random.Range(0, texts.Count);
-            Controller.Text = texts != null ? texts[index] : string.Empty;
+            Controller.Text = texts.Count > 0 ? texts[index] : string.Empty;
         }
 
         public static void ShowText(string key)

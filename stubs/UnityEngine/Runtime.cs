@@ -227,7 +227,7 @@ namespace UnityEngine
     /// <summary>
     /// The Android bridge: prints the call it would make on Android and does nothing else.
     /// </summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         private readonly string _className;
 
@@ -239,6 +239,10 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args)
         {
             Engine.Print("[android] " + _className + "." + methodName + "(" + string.Join(", ", args) + ")");
+        }
+
+        public void Dispose()
+        {
         }
     }
 

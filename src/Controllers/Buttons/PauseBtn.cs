@@ -44,14 +44,14 @@ namespace Controllers.Buttons
 
         private void PauseGame()
         {
-            // Calls a static Java method through the Android bridge before pausing. This works
-            // only on Android.
-            myPause();
             _pausePanelController.gameObject.SetActive(true);
             // A time scale of 0 freezes physics and scaled time. UI clicks still work.
             Time.timeScale = 0;
             _pauseButtonImage.sprite = _continueSprite;
             _isPushed = true;
+            // Calls a static Java method through the Android bridge after pausing. This works
+            // only on Android.
+            myPause();
         }
 
         private void ContinueGame()
@@ -63,7 +63,7 @@ namespace Controllers.Buttons
         }
         public void myPause()
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.establish.striving.Kkoma");
+            using AndroidJavaClass jc = new AndroidJavaClass("com.establish.striving.Kkoma");
             jc.CallStatic("oPause");
         }
     }

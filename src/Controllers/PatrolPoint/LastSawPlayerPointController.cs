@@ -58,7 +58,7 @@ namespace Controllers.PatrolPoint
 
         /// <summary>
         /// Picks the patrol point nearest to this point on the same Location. A distance of 0 also
-        /// acts as "none chosen yet". If no point shares the Location, selectedPoint stays null.
+        /// acts as "none chosen yet". If no point shares the Location, she patrols on as usual.
         /// </summary>
         public void CalculateClosestPatrolPointAndNotifyStepmother()
         {
@@ -77,6 +77,12 @@ namespace Controllers.PatrolPoint
                         selectedDistance = currentDistance;
                     }
                 }
+            }
+
+            if (selectedPoint == null)
+            {
+                _stepmotherController.UpdateDestinationPointAndMoveDelayed();
+                return;
             }
             
             MoveToPositionAndNotifyStepmother(selectedPoint.PointPosition);
