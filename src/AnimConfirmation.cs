@@ -45,8 +45,8 @@ public class AnimConfirmation : StateMachineBehaviour {
 			// message.
 			foreach (Component comp in target.GetComponents<MonoBehaviour>())
 			{
-				if (comp is IAnimConfirmable)
-					targetComp = (IAnimConfirmable)comp;
+				if (comp is IAnimConfirmable confirmable)
+					targetComp = confirmable;
 			}
 			if (targetComp != null)
 			{

@@ -13,10 +13,8 @@ public class ForceAwakeCaller : MonoBehaviour
 	public void CallForGameObject(GameObject obj)
 	{
 		foreach( Component comp in obj.GetComponents<MonoBehaviour>() ) {
-			if( comp is IForcedAwakeReceiver ) {
-				IForcedAwakeReceiver iGUI = (IForcedAwakeReceiver)comp;
-				if( iGUI != null )
-					iGUI.ForcedAwake();
+			if( comp is IForcedAwakeReceiver receiver ) {
+				receiver.ForcedAwake();
 			}
 		}
 	}

@@ -138,7 +138,7 @@ public class HintGui : ViewItemBehaviour {
     }
 
     private IEnumerator HintOpeningFR() {
-        randItemCam = ((currentHint as HintFR).GetCameraForItem()).GetComponent<Camera>();
+        randItemCam = (currentHint as HintFR).GetCameraForItem().GetComponent<Camera>();
 
         // Pausing stops scaled time, so every fade below runs on Time.unscaledTime.
         Time.timeScale = 0;

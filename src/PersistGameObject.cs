@@ -46,8 +46,8 @@ public class PersistGameObject : MonoBehaviour
             DontDestroyOnLoad(gameObject);
             persists.Add(key, this);
             foreach (var comp in GetComponents<Component>()){
-                if (comp is IPersistAwake){
-                    ((IPersistAwake) comp).OnPersistInit(this);
+                if (comp is IPersistAwake persistAwake){
+                    persistAwake.OnPersistInit(this);
                 }
             }
         }

@@ -69,6 +69,6 @@ public class PlayerConfig : ScriptableObject
         PlayerPrefs.DeleteAll();
 
         // Resetting the marker makes the next read fall back to defCameraRotationSpeed.
-        _cameraRotationSpeed = -1f; ;
+        _cameraRotationSpeed = -1f;
     }
 }

@@ -186,7 +186,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
 
     private void DetectingRay()
     {
-        if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out RaycastHit hit, _playerConfig.PickUpDistance, (int)_detectingLayerForPlayer))
+        if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out RaycastHit hit, _playerConfig.PickUpDistance, _detectingLayerForPlayer))
         {
             CommonItemController itemController = hit.collider.GetComponent<CommonItemController>();
             if (itemController != null)

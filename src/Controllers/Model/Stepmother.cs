@@ -57,7 +57,7 @@ namespace Controllers.Model
         public Stepmother(StepmotherConfig config)
         {
             VisionAngle = config.VisionAngle;
-            PatrolPointWaitTime = config.PatrolPointWaitTime; ;
+            PatrolPointWaitTime = config.PatrolPointWaitTime;
             RotatingSpeed = config.RotatingSpeed;
             DistanceToKill = config.DistanceToKill;
         }
