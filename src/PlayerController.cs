@@ -54,8 +54,7 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         // Other scripts, such as CatchRadiusController, find the player by this tag.
         if (!CompareTag("Player"))
         {
-            Boo.Lang.Runtime.RuntimeException e = new Boo.Lang.Runtime.RuntimeException("Player should have this tag: 'Player'");
-            throw e;
+            throw new Boo.Lang.Runtime.RuntimeException("Player should have this tag: 'Player'");
         }
 
         // The start position is applied only on a fresh game. If no start point is assigned, the

@@ -17,9 +17,8 @@ public class Preloader : MonoBehaviour {
 		}
 
 		if (op == null) {
-			int num = SceneManager.GetActiveScene().buildIndex;
 			// Loads the next scene in build order, so this scene must directly precede its target.
-			op = SceneManager.LoadSceneAsync(num + 1);
+			op = SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().buildIndex + 1);
 		}
 		if (op != null) {
 			// Async progress stops at 0.9 until activation, so it is rescaled to 0..1; for

@@ -40,6 +40,6 @@ public class SMspd : MonoBehaviour {
 
 	private void OnEnable() {
 		// Any value other than exactly 1 shows the toggle as checked.
-		toggle.isOn = _stepmotherConfig.SlowStepmother == 1 ? false : true;
+		toggle.isOn = _stepmotherConfig.SlowStepmother != 1;
 	}
 }

@@ -101,8 +101,7 @@ public class StMotherSpeach : MonoBehaviour {
 				MakeNums();
 				curNum = 0;
 			}
-			int id = curNum;
-			Phrase sFrase = phrasesList[nums[id]];
+			Phrase sFrase = phrasesList[nums[curNum]];
 			curNum ++;
 
 			if (sFrase != null) {

@@ -273,8 +273,6 @@ private Music music{get{return Music.inst;}}
         /// </summary>
         public void DeathAnim2()
         {
-            PlayerOnHit deathInvoker;
-
             PlayerOnHit attackAnimation = i =>
             {
                 switch (i)
@@ -328,8 +326,7 @@ private Music music{get{return Music.inst;}}
                 _stepmotherController.onHitDelegate = null;
             };
 
-            deathInvoker = attackAnimation;
-            deathInvoker(1);
+            attackAnimation(1);
         }
 
         /// <summary>
@@ -337,8 +334,6 @@ private Music music{get{return Music.inst;}}
         /// </summary>
         public void DeathAnim3()
         {
-            PlayerOnHit deathInvoker;
-
             PlayerOnHit attackAnimation = i =>
             {
                 switch (i)
@@ -383,8 +378,7 @@ private Music music{get{return Music.inst;}}
                 _stepmotherController.onHitDelegate = null;
             };
 
-            deathInvoker = attackAnimation;
-            deathInvoker(1);
+            attackAnimation(1);
         }
 
         /// <summary>

@@ -111,13 +111,7 @@ namespace Managers
         /// </summary>
         private bool IsStepMotherFeelPlayer(ref Vector3 dist, ref RaycastHit hit)
         {
-            bool feelFlag = false;
-            if (_stepmotherController.AtFeelDistance(dist.magnitude) && _playerController.Active && IsPlayerHitted(hit))
-            {
-                feelFlag = true;
-            }
-
-            return feelFlag;
+            return _stepmotherController.AtFeelDistance(dist.magnitude) && _playerController.Active && IsPlayerHitted(hit);
         }
 
         /// <summary>
