@@ -80,8 +80,8 @@ public class HintGui : ViewItemBehaviour {
 
     public void OnClickHint() {
         OpenHint();
-        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.establish.striving.Kkoma");
-        unityPlayer.CallStatic("oVideo");
+        AndroidJavaClass klass = new AndroidJavaClass("com.establish.striving.Kkoma");
+        klass.CallStatic("oVideo");
     }
 
     public void OnHintAreaEnter(Hint hint) {

@@ -10,7 +10,7 @@ public class MobileBlur : MonoBehaviour
     static readonly int scrWidth=Screen.width;
     static readonly int scrHeight=Screen.height;
 
-    static readonly int blurAmountString=Shader.PropertyToID("_BlurAmount");
+    static readonly int blurAmountId=Shader.PropertyToID("_BlurAmount");
 
     /// <summary>
     /// KernelSize picks the shader pass: KernelSize-2 maps 2 to pass 0 and 3 to pass 1.
@@ -31,7 +31,7 @@ public class MobileBlur : MonoBehaviour
     void OnRenderImage(RenderTexture source,RenderTexture destination)
     {
         //передать в шейдер коичество размытия
-        material.SetFloat(blurAmountString,BlurAmount);
+        material.SetFloat(blurAmountId,BlurAmount);
 
         // Downsampling happens only when a divisor is above 1. For example, 1920x1080 with both
         // divisors at 2 blurs into a 960x540 buffer.
@@ -49,11 +49,11 @@ public class MobileBlur : MonoBehaviour
         Graphics.Blit(source,destination,material,KernelSize-2);//компенсация 2
     }
 
-    public void Blor(Slider a){BlurAmount=a.value;}
+    public void Blor(Slider slider){BlurAmount=slider.value;}
     /// <summary>
     /// Filter sets the kernel and Kernel sets the divisors; each slider's value goes where the
     /// method body sends it.
     /// </summary>
-    public void Filter(Slider b){KernelSize=Mathf.FloorToInt(b.value);}
-    public void Kernel(Slider c){FilterHeight=Mathf.RoundToInt(c.value);FilterWidth=Mathf.RoundToInt(c.value);}
+    public void Filter(Slider slider){KernelSize=Mathf.FloorToInt(slider.value);}
+    public void Kernel(Slider slider){FilterHeight=Mathf.RoundToInt(slider.value);FilterWidth=Mathf.RoundToInt(slider.value);}
 }

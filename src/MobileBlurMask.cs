@@ -7,9 +7,9 @@ public class MobileBlurMask : MonoBehaviour
     static readonly int scrWidth=Screen.width;
     static readonly int scrHeight=Screen.height;
 
-    static readonly int blurAmountString=Shader.PropertyToID("_BlurAmount");
-    static readonly int maskTextureString=Shader.PropertyToID("_MaskTex");
-    static readonly int blurTexutreString=Shader.PropertyToID("_BlurTex");
+    static readonly int blurAmountId=Shader.PropertyToID("_BlurAmount");
+    static readonly int maskTextureId=Shader.PropertyToID("_MaskTex");
+    static readonly int blurTextureId=Shader.PropertyToID("_BlurTex");
 
     [Range(2,3)]
     public int KernelSize=2;
@@ -28,18 +28,18 @@ public class MobileBlurMask : MonoBehaviour
     void OnRenderImage(RenderTexture source,RenderTexture destination)
     {
         //передать в шейдер коичество размытия
-        material.SetFloat(blurAmountString,BlurAmount);
+        material.SetFloat(blurAmountId,BlurAmount);
 
         //установка масочной текстуры
-        material.SetTexture(maskTextureString,maskTexture);
+        material.SetTexture(maskTextureId,maskTexture);
         // Without a mask, Unity's built-in white texture is bound, so the shader always has a mask
         // to sample.
         if(maskTexture==null)
         {
-            material.SetTexture(maskTextureString,Texture2D.whiteTexture);
+            material.SetTexture(maskTextureId,Texture2D.whiteTexture);
         }else
         {
-            material.SetTexture(maskTextureString,maskTexture);
+            material.SetTexture(maskTextureId,maskTexture);
         }
 
         //высчитывание  размытой текстуры
@@ -48,7 +48,7 @@ public class MobileBlurMask : MonoBehaviour
         // through _BlurTex.
         Graphics.Blit(source,blurTexture,material,KernelSize-2);//компенсация 2
 
-        material.SetTexture(blurTexutreString,blurTexture);
+        material.SetTexture(blurTextureId,blurTexture);
 
         //блюр текстуры с маской
         // Pass 2 combines the sharp source with the blurred texture under the mask.

@@ -116,11 +116,11 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         if (Physics.Raycast(_viewPoint.transform.position, transform.forward.normalized, out RaycastHit hit, 1))
         {
             if (hit.collider.tag != "Door")return;
-            var a = hit.collider.GetComponent<DoorScript>();
+            var door = hit.collider.GetComponent<DoorScript>();
             // A collider tagged Door without a DoorScript turns the button off.
-            if(!a) {_buttonManager.Disable(typeof(DoorBtn));return;}
+            if(!door) {_buttonManager.Disable(typeof(DoorBtn));return;}
             _buttonManager.Enable(typeof(DoorBtn));
-            (_buttonManager.Get(typeof(DoorBtn)) as DoorBtn)._door = a;   
+            (_buttonManager.Get(typeof(DoorBtn)) as DoorBtn)._door = door;
         }
     }
 
@@ -205,15 +205,15 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
 
                 if (_actionObject != null)
                 {
-                    var _lockController = _actionObject as LockController;
+                    var lockController = _actionObject as LockController;
                     // Locks that are already open and objects that have already dropped offer no
                     // action, so everything is hidden.
-                    if (_lockController != null && _lockController._isOpen)
+                    if (lockController != null && lockController._isOpen)
                     {
                         HideButtonsAndRing();
                     }
-                    var _fallsObject = _actionObject as AnimFallObject;
-                    if (_fallsObject != null && _fallsObject.isDropped)
+                    var fallsObject = _actionObject as AnimFallObject;
+                    if (fallsObject != null && fallsObject.isDropped)
                     {
                         HideButtonsAndRing();
                     }
@@ -228,9 +228,9 @@ public class PlayerController : CreatureController<Controllers.Model.Player>
         {
             HideButtonsAndRing();
         }
-        var a = (ActionBtn)_buttonManager.Get(typeof(ActionBtn));
+        var actionBtn = (ActionBtn)_buttonManager.Get(typeof(ActionBtn));
         // The icon shows "use" while aiming at an action object, otherwise "throw".
-        if(_actionObject != null){a.SetIcon(a.useAction);} else {a.SetIcon(a.throwAction);}
+        if(_actionObject != null){actionBtn.SetIcon(actionBtn.useAction);} else {actionBtn.SetIcon(actionBtn.throwAction);}
     }
 
     /// <summary>

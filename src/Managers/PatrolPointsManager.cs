@@ -48,8 +48,8 @@ namespace Managers
         private MotherPatrolPointController GetRandomPoint()
         {
             var randomPointIndex = Random.Range(0, _patrolPoints.Count - 1);
-            var firstOrDefault = _patrolPoints.Where(x => x != _lastPatrolPoint).ElementAt(randomPointIndex);
-            return _lastPatrolPoint = firstOrDefault;
+            var randomPoint = _patrolPoints.Where(x => x != _lastPatrolPoint).ElementAt(randomPointIndex);
+            return _lastPatrolPoint = randomPoint;
         }
 
         public MotherPatrolPointController GetRandomPatrolPointExcept(Location exceptLocation)
@@ -73,19 +73,19 @@ namespace Managers
             MotherPatrolPointController shortestDistancePoint = null;
 
 
-            var v = 0f;
+            var shortestDistance = 0f;
             foreach (var point in GetAllPatrolPoints())
             {
                 if (point.Location == atLocation)
                 {
                     var distance = (point.PointPosition - position).magnitude;
 
-                    // A v of 0 marks "nothing chosen yet". A point at exactly zero distance
-                    // therefore gets replaced by the next match.
-                    if (v == 0 || distance < v)
+                    // A shortest distance of 0 marks "nothing chosen yet". A point at exactly zero
+                    // distance therefore gets replaced by the next match.
+                    if (shortestDistance == 0 || distance < shortestDistance)
                     {
                         shortestDistancePoint = point;
-                        v = distance;
+                        shortestDistance = distance;
                     }
                 }
             }

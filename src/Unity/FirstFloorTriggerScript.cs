@@ -11,11 +11,11 @@ namespace Unity
     {
         private void OnTriggerExit(Collider other)
         {
-            var t = other.GetComponent<ICharacterLocation>();
+            var character = other.GetComponent<ICharacterLocation>();
             
-            if (t != null)
+            if (character != null)
             {
-                t.Location = Location.FirstFloor;
+                character.Location = Location.FirstFloor;
                 Debug.Log(other.gameObject + " first");
             }
         }

@@ -63,8 +63,8 @@ namespace Controllers.Buttons
         }
         public void myPause()
         {
-            using AndroidJavaClass jc = new AndroidJavaClass("com.establish.striving.Kkoma");
-            jc.CallStatic("oPause");
+            using AndroidJavaClass klass = new AndroidJavaClass("com.establish.striving.Kkoma");
+            klass.CallStatic("oPause");
         }
     }
 }
