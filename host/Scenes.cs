@@ -129,7 +129,7 @@ public static class Scenes
         slider.onValueChanged.AddListener(options.SensChanged);
         Add<PlayerStepsToggle>(Toggle("Footsteps", view.transform).gameObject);
         Toggle slow = Toggle("SlowStepmother", view.transform);
-        slow.onValueChanged.AddListener(Add<SMspd>(slow.gameObject).Checked);
+        slow.onValueChanged.AddListener(Add<SlowStepmotherToggle>(slow.gameObject).Checked);
         Button("Back", view.transform, back);
     }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
 
-public class SMspd : MonoBehaviour {
+public class SlowStepmotherToggle : MonoBehaviour {
 
 	[Inject]
 	private StepmotherConfig _stepmotherConfig;
