@@ -40,7 +40,7 @@ namespace Unity
         }
         public Vector3 _doorStartAngle { get; private set; }
         private Vector3 _openingDirection;
-        private Transform _certains;
+        private Transform _parent;
 
 
         private bool _doorInAction;
@@ -94,7 +94,7 @@ namespace Unity
             // open angles.
             _doorStartAngle = transform.localEulerAngles;
             _audioSource = GetComponent<AudioSource>();
-            _certains = transform.parent;
+            _parent = transform.parent;
             _obstacle = GetComponent<UnityEngine.AI.NavMeshObstacle>();
         }
 
@@ -134,7 +134,7 @@ namespace Unity
             // Swings away from the creature. It compares the creature's world X with the parent's
             // local X. A positive difference gives +_doorOpeningDegree, and otherwise the angle is
             // negative.
-            if ((creaturePosition - _certains.localPosition).x > 0)
+            if ((creaturePosition - _parent.localPosition).x > 0)
             {
                 destAngle = Quaternion.Euler(_doorStartAngle + new Vector3(0, _doorOpeningDegree, 0));
                 startAngle = Quaternion.Euler(_doorStartAngle);
